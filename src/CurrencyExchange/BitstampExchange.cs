@@ -1,0 +1,86 @@
+using com.renranex.MoneyMessage.Common;
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Runtime.Remoting;
+using System.Threading;
+
+namespace com.renranex.MoneyMessage.OutlookAddin.CurrencyExchange
+{
+    internal class BitstampExchange
+    {
+        /// <summary>
+        /// Fires one request per pair and waits up to 30 seconds for all callbacks. On timeout it
+        /// returns whatever rates arrived, possibly none, so callers can receive fewer rates than
+        /// pairs.
+        /// </summary>
+        public ExchangeRate[] GetRates(CurrencyPair[] currencyPairs)
+        {
+            var rates = new List<ExchangeRate>();
+            var waiter = new AutoResetEvent(false);
+            var counter = 0;
+
+            foreach (var pair in currencyPairs)
+            {
+                GetRateAsync(pair, delegate (BitstampTickerResponse response)
+                {
+                    // Callbacks may run on other threads, and the list and counter are updated
+                    // without locking.
+                    rates.Add(new ExchangeRate(pair, Convert.ToDecimal(response.last)));
+                    if (++counter == currencyPairs.Length)
+                    {
+                        waiter.Set();
+                    }
+                });
+            }
+
+            waiter.WaitOne(new TimeSpan(0, 0, 30));
+            return rates.ToArray();
+        }
+
+        /// <summary>
+        /// Sets TLS 1.2 process-wide through ServicePointManager, which affects every other
+        /// connection in the process.
+        /// </summary>
+        private void GetRateAsync(CurrencyPair pair, Action<BitstampTickerResponse> callback)
+        {
+            using (var wc = new WebClient())
+            {
+                ServicePointManager.Expect100Continue = true;
+                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
+                wc.OpenReadCompleted += delegate (object o, OpenReadCompletedEventArgs a)
+                {
+                    using (var reader = new StreamReader(a.Result))
+                    using (var jsonReader = new JsonTextReader(reader))
+                    {
+                        var s = new JsonSerializer();
+                        callback(s.Deserialize<BitstampTickerResponse>(jsonReader));
+                    }
+                };
+
+                wc.OpenReadAsync(new Uri("https://www.bitstamp.net/api/v2/ticker/" + GetPairKey(pair) + "/"));
+            }
+        }
+
+        /// <summary>
+        /// Only XRP/USD and XRP/EUR are mapped; any other pair throws ExchangeException.
+        /// </summary>
+        private static string GetPairKey(CurrencyPair pair)
+        {
+            if (pair.BaseCurrency == Currency.Xrp && pair.Other == Currency.Usd)
+            {
+                return "xrpusd";
+            }
+
+            if (pair.BaseCurrency == Currency.Xrp && pair.Other == Currency.Eur)
+            {
+                return "xrpeur";
+            }
+
+            throw new ExchangeException($"Pair {pair} is not supported by this exchange.");
+        }
+    }
+}

@@ -1,0 +1,20 @@
+namespace com.renranex.MoneyMessage.OutlookAddin.WebServiceApi
+{
+    /// <summary>
+    /// Id is the configured API key, not a value read from the service response.
+    /// </summary>
+    internal class Account
+    {
+        public Account(string id, PaymentProvider[] paymentProvider)
+        {
+            Id = id;
+            PaymentProvider = paymentProvider;
+        }
+
+        public string Id { get; }
+        public string DisplayName { get; set; }
+        public string MailAddress { get; set; }
+        public PaymentProvider[] PaymentProvider { get; }
+        public Money DefaultAmount { get; set; }
+    }
+}

@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+
+namespace com.renranex.MoneyMessage.OutlookAddin.WebServiceApi
+{
+    internal class AccountSetting
+    {
+        /// <summary>
+        /// Keys must match the ServiceApi parameter names the service expects. DefaultAmount must
+        /// be set, or building the dictionary throws. The amount uses ToString with the current
+        /// culture, so the decimal separator follows local settings.
+        /// </summary>
+        public Dictionary<string, string> ToDictionary()
+        {
+            var dict = new Dictionary<string, string>
+            {
+                { ServiceApi.ParamDisplayText, DisplayText },
+                { ServiceApi.ParamSenderMail, SenderMail },
+                { ServiceApi.ParamXrpTipBotApi, XrpTipBotToken },
+                { ServiceApi.ParamDefaultAmount, DefaultAmount.Amount.ToString() },
+                { ServiceApi.ParamDefaultCurrency, DefaultAmount.Currency },
+            };
+            return dict;
+        }
+        public string DisplayText { get; set; }
+        public string SenderMail { get; set; }
+        public string XrpTipBotToken { get; set; }
+        public Money DefaultAmount { get; set; }
+    }
+}

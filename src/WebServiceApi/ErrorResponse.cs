@@ -1,0 +1,15 @@
+namespace com.renranex.MoneyMessage.OutlookAddin.WebServiceApi
+{
+    internal class ErrorResponse
+    {
+        /// <summary>
+        /// Holds the message text shown for a failed service call.
+        /// </summary>
+        public ErrorResponse(string msg)
+        {
+            Msg = msg;
+        }
+
+        public string Msg { get; }
+    }
+}

@@ -1,0 +1,42 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace com.renranex.MoneyMessage.OutlookAddin.WebServiceApi
+{
+    internal class PaymentProvider
+    {
+        private readonly List<Money> _balance = new List<Money>();
+        public PaymentProvider(PaymentProviderType type, string externalToken, Money defaultMoney)
+        {
+            Type = type;
+            ExternalToken = externalToken;
+            DefaultMoney = defaultMoney;
+        }
+
+        public PaymentProviderType Type { get; }
+        public string ExternalToken { get; }
+        public Money DefaultMoney { get; }
+
+        /// <summary>
+        /// Appends rather than replaces; a second call makes ToString throw because it expects at
+        /// most one balance.
+        /// </summary>
+        public void SetBalance(decimal amount, string currency)
+        {
+            _balance.Add(new Money(amount, currency));
+        }
+
+        public override string ToString()
+        {
+            // With no balance reported, shows the default money; with more than one, Single throws
+            // InvalidOperationException.
+            var balance = (_balance.Count == 0 ? DefaultMoney : _balance.Single());
+            return $"{ExternalToken} {balance}";
+        }
+    }
+    internal enum PaymentProviderType
+    {
+        XrpTipBot
+    }
+}
