@@ -5,9 +5,10 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 namespace com.renranex.MoneyMessage.OutlookAddin {
-	class Config {
+	public class Config {
 		private readonly Recipient _currentUser;
 		public string ApiKey { get; set; }
+		public DisplayTexts DisplayText { get; } = new DisplayTexts();
 
 		public Config(Recipient currentUser) {
 			_currentUser = currentUser ?? throw new ArgumentNullException(nameof(currentUser));
@@ -61,6 +62,13 @@ namespace com.renranex.MoneyMessage.OutlookAddin {
 
 		private static string GetFilePath() {
 			return Path.Combine(GetFolderPath(), "config.json");
+		}
+
+		public class DisplayTexts {
+			/// <summary>
+			/// The product's name as users see it.
+			/// </summary>
+			public string Client => "MoneyMessage";
 		}
 	}
 }

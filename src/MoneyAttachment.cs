@@ -56,7 +56,7 @@ namespace com.renranex.MoneyMessage.OutlookAddin {
 				var content = File.ReadAllText(Path.Combine(Utils.GetTempPath(), a.FileName));
 				ret.Add(MoneyFile.Parse(content));
 
-				Marshal.ReleaseComObject(a);
+				if (Marshal.IsComObject(a)) Marshal.ReleaseComObject(a);
 			}
 
 			return ret.ToArray();

@@ -15,6 +15,7 @@ namespace com.renranex.MoneyMessage.OutlookAddin
         public DateTime CreatedUtc { get; private set; }
         public Money Amount { get; private set; }
         public string Receiver { get; private set; }
+        public string Message { get; private set; }
 
         public MoneyFile(Money amount, string receiverMail)
         {
@@ -49,7 +50,8 @@ namespace com.renranex.MoneyMessage.OutlookAddin
             return new MoneyFile(new Money(Convert.ToDecimal(root["amount"]), root["currency"].ToString()), root["receiver"].ToString())
             {
                 Uuid = Guid.Parse(root["uuid"].ToString()),
-                CreatedUtc = (DateTime)((JValue)root["createdutc"]).Value
+                CreatedUtc = (DateTime)((JValue)root["createdutc"]).Value,
+                Message = root["message"]?.ToString()
             };
         }
 

@@ -54,7 +54,7 @@ namespace com.renranex.MoneyMessage.OutlookAddin
         {
             var save = new Config(Application.Session.CurrentUser)
             {
-                ApiKey = e.Data.ApiKey
+                ApiKey = e.Data.Id
             };
             save.Save();
         }

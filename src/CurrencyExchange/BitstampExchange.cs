@@ -12,6 +12,8 @@ namespace com.renranex.MoneyMessage.OutlookAddin.CurrencyExchange
 {
     internal class BitstampExchange
     {
+        private static readonly string TickerUri = Environment.GetEnvironmentVariable("MONEYMESSAGE_TICKER_URL") ?? "https://www.bitstamp.net/api/v2/ticker/";
+
         /// <summary>
         /// Fires one request per pair and waits up to 30 seconds for all callbacks. On timeout it
         /// returns whatever rates arrived, possibly none, so callers can receive fewer rates than
@@ -61,7 +63,7 @@ namespace com.renranex.MoneyMessage.OutlookAddin.CurrencyExchange
                     }
                 };
 
-                wc.OpenReadAsync(new Uri("https://www.bitstamp.net/api/v2/ticker/" + GetPairKey(pair) + "/"));
+                wc.OpenReadAsync(new Uri(TickerUri + GetPairKey(pair) + "/"));
             }
         }
 

@@ -1,3 +1,6 @@
+using System.Linq;
+using com.renranex.MoneyMessage.Common;
+
 namespace com.renranex.MoneyMessage.OutlookAddin.WebServiceApi
 {
     /// <summary>
@@ -5,6 +8,11 @@ namespace com.renranex.MoneyMessage.OutlookAddin.WebServiceApi
     /// </summary>
     internal class Account
     {
+        /// <summary>
+        /// The tip offered before an account is loaded.
+        /// </summary>
+        public static readonly Money DefaultMoney = new Money(1m, Currency.Xrp.Iso);
+
         public Account(string id, PaymentProvider[] paymentProvider)
         {
             Id = id;
@@ -16,5 +24,6 @@ namespace com.renranex.MoneyMessage.OutlookAddin.WebServiceApi
         public string MailAddress { get; set; }
         public PaymentProvider[] PaymentProvider { get; }
         public Money DefaultAmount { get; set; }
+        public PaymentProvider XrpTipBot => PaymentProvider.SingleOrDefault(p => p.Type == PaymentProviderType.XrpTipBot);
     }
 }

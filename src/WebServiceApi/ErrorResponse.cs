@@ -7,9 +7,9 @@ namespace com.renranex.MoneyMessage.OutlookAddin.WebServiceApi
         /// </summary>
         public ErrorResponse(string msg)
         {
-            Msg = msg;
+            Message = msg;
         }
 
-        public string Msg { get; }
+        public string Message { get; }
     }
 }

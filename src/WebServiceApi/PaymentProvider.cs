@@ -17,6 +17,8 @@ namespace com.renranex.MoneyMessage.OutlookAddin.WebServiceApi
         public PaymentProviderType Type { get; }
         public string ExternalToken { get; }
         public Money DefaultMoney { get; }
+        public Money[] Balance => _balance.ToArray();
+        public Money MaxSendAmount => DefaultMoney;
 
         /// <summary>
         /// Appends rather than replaces; a second call makes ToString throw because it expects at

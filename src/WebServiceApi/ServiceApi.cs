@@ -17,7 +17,7 @@ namespace com.renranex.MoneyMessage.OutlookAddin.WebServiceApi
         /// <summary>
         /// Already ends with a slash, so the request URLs built below contain a double slash.
         /// </summary>
-        public const string BaseUri = "https://api.payservice.example/moneymessage/api/v1/";
+        public static readonly string BaseUri = Environment.GetEnvironmentVariable("MONEYMESSAGE_SERVICE_URL") ?? "https://api.payservice.example/moneymessage/api/v1/";
         public const string ParamDisplayText = "displayText";
         public const string ParamSenderMail = "senderMail";
         public const string ParamXrpTipBotApi = "xrpTipBotToken";

@@ -1,0 +1,42 @@
+using System;
+using System.Net;
+using System.Text;
+using Newtonsoft.Json.Linq;
+using NLog;
+
+namespace com.renranex.MoneyMessage.Common.JsonRequest
+{
+    public class Request
+    {
+        public string Execute(string url)
+        {
+            return Send(url, null, "GET");
+        }
+
+        public string Execute(string url, JObject data, string method)
+        {
+            return Send(url, data, method);
+        }
+
+        /// <summary>
+        /// Returns the response text, or empty text when no answer could be had.
+        /// </summary>
+        private static string Send(string url, JObject data, string method)
+        {
+            try
+            {
+                using (var wc = new WebClient { Encoding = Encoding.UTF8 })
+                {
+                    if (data == null) return wc.DownloadString(url);
+                    wc.Headers[HttpRequestHeader.ContentType] = "application/json";
+                    return wc.UploadString(url, method, data.ToString());
+                }
+            }
+            catch (WebException ex)
+            {
+                LogManager.GetCurrentClassLogger().Error(ex, $"{method} {url} failed.");
+                return string.Empty;
+            }
+        }
+    }
+}
