@@ -9,7 +9,7 @@ namespace com.renranex.MoneyMessage.OutlookAddin
     /// </summary>
     public class MoneyFile
     {
-        private const string DatetimeFormat = "yyyy-MM-ddTH:mm:ss.fffZ";
+        private const string DatetimeFormat = "yyyy-MM-ddTHH:mm:ss.fffZ";
 
         public Guid Uuid { get; private set; }
         public DateTime CreatedUtc { get; private set; }

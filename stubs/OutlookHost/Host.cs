@@ -94,7 +94,9 @@ namespace OutlookHost
                         return "sent";
                     case "dialog":
                         var form = Dialog();
-                        return form.Text + Environment.NewLine + string.Join(Environment.NewLine,
+                        // Mono draws a message box's text itself, so it is read from its field.
+                        var message = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(form);
+                        return form.Text + Environment.NewLine + (message == null ? "" : message + Environment.NewLine) + string.Join(Environment.NewLine,
                             Controls(form).Where(c => c is TextBoxBase || c is ComboBox || c is Label).Select(c => $"  {c.Name}: {c.Text}"));
                     case "set":
                         var control = Controls(Dialog()).Single(c => c.Name == words[1]);

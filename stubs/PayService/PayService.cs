@@ -82,6 +82,7 @@ namespace PayService
             var data = body.Length == 0 ? new JObject() : JObject.Parse(body);
             if (action == "create")
             {
+                if (string.IsNullOrEmpty((string)data["senderMail"])) return Error("A sender mail address is needed.");
                 key = Guid.NewGuid().ToString("N");
                 _accounts[key] = new JObject { { "balance", _balance } };
                 ChangeSettings(_accounts[key], data);
