@@ -24,7 +24,10 @@ namespace OutlookHost
         private readonly IStartup _addIn;
         private readonly IRibbonExtensibility _ribbon;
         private readonly XElement[] _controls;
+        private static readonly string[] DialogCommands = { "dialog", "set", "press" };
         private readonly Control _invoker = new Control();
+        private readonly Timer _timer = new Timer { Interval = 50 };
+        private readonly System.Collections.Generic.Queue<Tuple<string, Action<string>>> _pending = new System.Collections.Generic.Queue<Tuple<string, Action<string>>>();
 
         /// <summary>
         /// Loads the add-in dll like Outlook: constructs its [StartupObject] class, initializes it, loads its
@@ -33,6 +36,7 @@ namespace OutlookHost
         public Host(string addInPath, string userName, string smtpAddress)
         {
             _invoker.CreateControl();
+            _timer.Tick += RunPending;
             Application = new Application(new Recipient(userName, smtpAddress, EntryIdOf(smtpAddress)));
             var type = Assembly.LoadFrom(addInPath).GetTypes().Single(t => t.IsDefined(typeof(StartupObjectAttribute), false));
             _addIn = (IStartup)Activator.CreateInstance(type, this, this);
@@ -48,10 +52,25 @@ namespace OutlookHost
         public bool Closed { get; private set; }
         private MailItem Mail => Application.ActiveInspector()?.CurrentItem as MailItem;
 
-        /// <summary>Runs a command later on this thread, in whatever message loop (a dialog's too) runs then.</summary>
+        /// <summary>
+        /// Runs a command later on this thread, in whatever message loop (a dialog's too) runs then; a dialog
+        /// command waits until a dialog is open to take it.
+        /// </summary>
         public void Post(string command, Action<string> output)
         {
-            _invoker.BeginInvoke(new Action(() => output(Execute(command))));
+            _invoker.BeginInvoke(new Action(() =>
+            {
+                _pending.Enqueue(Tuple.Create(command, output));
+                _timer.Start();
+            }));
+        }
+
+        /// <summary>One command a tick, run outside the tick, so that a dialog it opens gets the next ones.</summary>
+        private void RunPending(object sender, EventArgs e)
+        {
+            if (_pending.Count == 0 || DialogCommands.Contains(_pending.Peek().Item1.Split(' ')[0]) && Dialog() == null) return;
+            var next = _pending.Dequeue();
+            _invoker.BeginInvoke(new Action(() => next.Item2(Execute(next.Item1))));
         }
 
         public string Execute(string command)
@@ -93,19 +112,19 @@ namespace OutlookHost
                         Application.Inspector = null;
                         return "sent";
                     case "dialog":
-                        var form = Dialog();
+                        var form = OpenDialog();
                         // Mono draws a message box's text itself, so it is read from its field.
                         var message = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(form);
                         return form.Text + Environment.NewLine + (message == null ? "" : message + Environment.NewLine) + string.Join(Environment.NewLine,
                             Controls(form).Where(c => c is TextBoxBase || c is ComboBox || c is Label).Select(c => $"  {c.Name}: {c.Text}"));
                     case "set":
-                        var control = Controls(Dialog()).Single(c => c.Name == words[1]);
+                        var control = Controls(OpenDialog()).Single(c => c.Name == words[1]);
                         var value = string.Join(" ", words.Skip(2));
                         if (control is ComboBox box) box.SelectedIndex = box.FindStringExact(value);
                         else control.Text = value;
                         return $"{words[1]} = {control.Text}";
                     case "press":
-                        Controls(Dialog()).OfType<Button>().Single(b => b.Text == rest).PerformClick();
+                        Controls(OpenDialog()).OfType<Button>().Single(b => b.Text == rest).PerformClick();
                         return "pressed " + rest;
                     case "quit":
                         if (Closed) return "";
@@ -123,10 +142,15 @@ namespace OutlookHost
             }
         }
 
+        private static Form OpenDialog()
+        {
+            return Dialog() ?? throw new InvalidOperationException("no dialog is open");
+        }
+
+        /// <summary>The newest dialog that is open and not yet answered.</summary>
         private static Form Dialog()
         {
-            return System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal)
-                ?? throw new InvalidOperationException("no dialog is open");
+            return System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && f.DialogResult == DialogResult.None);
         }
 
         private static System.Collections.Generic.IEnumerable<Control> Controls(Control parent)

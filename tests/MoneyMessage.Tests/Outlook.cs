@@ -85,6 +85,16 @@ namespace MoneyMessage.Tests
             return result;
         }
 
+        public string AllDialogs => string.Join("\n", Dialogs);
+        public MailItem Mail => (MailItem)Host.Application.ActiveInspector().CurrentItem;
+
+        /// <summary>The balance the service holds now.</summary>
+        public decimal Balance()
+        {
+            var config = new Config(new Recipient("Ann", User, "")) { ApiKey = ApiKey };
+            return new ServiceApi(config, new com.renranex.MoneyMessage.OutlookAddin.CurrencyExchange.MoneyConverter()).GetAccount(out _).XrpTipBot.Balance[0].Amount;
+        }
+
         public string Ribbon()
         {
             return Host.Execute("ribbon");
