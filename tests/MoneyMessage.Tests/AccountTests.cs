@@ -10,8 +10,6 @@ namespace MoneyMessage.Tests
     [Collection("Outlook")]
     public class AccountTests
     {
-        private static string ConfigFile => Path.Combine(Outlook.ConfigFolder, "config.json");
-
         [Fact]
         public void Tip_WithoutConfig_CreatesAccount_SavesKeyEncrypted_OpensSettings()
         {
@@ -23,11 +21,11 @@ namespace MoneyMessage.Tests
             Assert.Contains("txtMail: ann@example.com", outlook.Dialogs[0]);
             Assert.StartsWith("MoneyMessage settings", outlook.Dialogs[4]);
             Assert.Contains("lblBalanceValue: 100 XRP", outlook.Dialogs[4]);
-            Assert.Equal(new[] { "ApiKey" }, new[] { ((JProperty)JObject.Parse(File.ReadAllText(ConfigFile)).First).Name });
+            Assert.Equal(new[] { "ApiKey" }, new[] { ((JProperty)JObject.Parse(File.ReadAllText(Outlook.ConfigFile)).First).Name });
             var config = new Config(new Recipient("Ann", Outlook.User, Host.EntryIdOf(Outlook.User)));
             config.Load();
             Assert.Contains($"account {config.ApiKey} created for ann@example.com", StandIns.ServiceLog);
-            Assert.DoesNotContain(config.ApiKey, File.ReadAllText(ConfigFile));
+            Assert.DoesNotContain(config.ApiKey, File.ReadAllText(Outlook.ConfigFile));
             Assert.Contains("supertip: Your balance: 100 XRP", outlook.Ribbon());
         }
 
@@ -41,7 +39,7 @@ namespace MoneyMessage.Tests
 
             Assert.Contains("A sender mail address is needed.", outlook.Dialogs[1]);
             Assert.StartsWith("Create your MoneyMessage account", outlook.Dialogs[4]);
-            Assert.False(File.Exists(ConfigFile));
+            Assert.False(File.Exists(Outlook.ConfigFile));
         }
 
         [Fact]

@@ -50,11 +50,12 @@ namespace MoneyMessage.Tests
         public string ApiKey { get; private set; }
 
         public static string ConfigFolder => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "MoneyMessage");
+        public static string ConfigFile => Path.Combine(ConfigFolder, "config.json");
 
         /// <summary>With an account, its key is saved in config.json first, as after "create account".</summary>
         public static Outlook Start(bool withAccount, decimal balance = 100m)
         {
-            if (Directory.Exists(ConfigFolder)) Directory.Delete(ConfigFolder, true);
+            File.Delete(ConfigFile);
             var outlook = new Outlook();
             if (withAccount)
             {
