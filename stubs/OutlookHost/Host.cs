@@ -1,6 +1,7 @@
 // Stand-in for Outlook, the host program: it loads the add-in as Outlook with VSTO does and plays Outlook's
 // and the user's part through typed commands (see Help). It is no mail program: mails live in memory.
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
@@ -27,7 +28,7 @@ namespace OutlookHost
         private static readonly string[] DialogCommands = { "dialog", "set", "press" };
         private readonly Control _invoker = new Control();
         private readonly Timer _timer = new Timer { Interval = 50 };
-        private readonly System.Collections.Generic.Queue<Tuple<string, Action<string>>> _pending = new System.Collections.Generic.Queue<Tuple<string, Action<string>>>();
+        private readonly Queue<Tuple<string, Action<string>>> _pending = new Queue<Tuple<string, Action<string>>>();
 
         /// <summary>
         /// Loads the add-in dll like Outlook: constructs its [StartupObject] class, initializes it, loads its
@@ -153,7 +154,7 @@ namespace OutlookHost
             return System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && f.DialogResult == DialogResult.None);
         }
 
-        private static System.Collections.Generic.IEnumerable<Control> Controls(Control parent)
+        private static IEnumerable<Control> Controls(Control parent)
         {
             return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
         }
