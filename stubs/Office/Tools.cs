@@ -13,10 +13,7 @@ namespace Microsoft.VisualStudio.Tools.Applications.Runtime
     {
         public StartupObjectAttribute(int order)
         {
-            Order = order;
         }
-
-        public int Order { get; }
     }
 
     public interface ICachedDataHost

@@ -10,18 +10,13 @@ namespace com.renranex.MoneyMessage.Common.JsonRequest
     {
         public string Execute(string url)
         {
-            return Send(url, null, "GET");
-        }
-
-        public string Execute(string url, JObject data, string method)
-        {
-            return Send(url, data, method);
+            return Execute(url, null, "GET");
         }
 
         /// <summary>
         /// Returns the response text, or empty text when no answer could be had.
         /// </summary>
-        private static string Send(string url, JObject data, string method)
+        public string Execute(string url, JObject data, string method)
         {
             try
             {
