@@ -47,16 +47,18 @@ namespace com.renranex.MoneyMessage.OutlookAddin {
 			// Outlook collections are 1-based, so the loop runs from 1 to Count inclusive.
 			for (var i = 1; i <= _mail.Attachments.Count; i++) {
 				var a = _mail.Attachments[i];
-				if (!string.Equals(Path.GetExtension(a.FileName), AttachmentExtension, StringComparison.OrdinalIgnoreCase)) {
-					continue;
+				try {
+					if (!string.Equals(Path.GetExtension(a.FileName), AttachmentExtension, StringComparison.OrdinalIgnoreCase)) {
+						continue;
+					}
+
+					// The file is read back from the temp folder by its attachment name, so it must
+					// still be there from Create.
+					var content = File.ReadAllText(Path.Combine(Utils.GetTempPath(), a.FileName));
+					ret.Add(MoneyFile.Parse(content));
+				} finally {
+					if (Marshal.IsComObject(a)) Marshal.ReleaseComObject(a);
 				}
-
-				// The file is read back from the temp folder by its attachment name, so it must
-				// still be there from Create.
-				var content = File.ReadAllText(Path.Combine(Utils.GetTempPath(), a.FileName));
-				ret.Add(MoneyFile.Parse(content));
-
-				if (Marshal.IsComObject(a)) Marshal.ReleaseComObject(a);
 			}
 
 			return ret.ToArray();

@@ -18,6 +18,8 @@ namespace com.renranex.MoneyMessage.OutlookAddin
     public sealed partial class ThisAddIn : Microsoft.Office.Tools.Outlook.OutlookAddInBase
     {
         private bool IsAccontLoaded => _account != null;
+        // Tips already paid, by uuid, so that sending a cancelled mail again does not pay them twice.
+        private readonly HashSet<Guid> _paidTips = new HashSet<Guid>();
         
         protected override Microsoft.Office.Core.IRibbonExtensibility CreateRibbonExtensibilityObject()
         {
@@ -166,7 +168,7 @@ namespace com.renranex.MoneyMessage.OutlookAddin
         private void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
             var logger = NLog.LogManager.GetCurrentClassLogger();
-            logger.Error(e);
+            logger.Error(e.ExceptionObject);
         }
 
         private void LoadAccount()
@@ -242,8 +244,10 @@ namespace com.renranex.MoneyMessage.OutlookAddin
             var errMsgs = new System.Text.StringBuilder();
             foreach (var amount in amounts)
             {
+                if (_paidTips.Contains(amount.Uuid)) continue;
                 svc.SendMoney(amount, out var err);
                 if (err != null) errMsgs.AppendLine(err.Message);
+                else _paidTips.Add(amount.Uuid);
             }
 
             if (errMsgs.Length == 0) return;

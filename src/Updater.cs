@@ -7,6 +7,10 @@ namespace com.renranex.MoneyMessage.OutlookAddin
 {
     internal class Updater
     {
+        // The add-in's own folder, not the host's working directory; the code base is the installed
+        // file even where the host runs a shadow copy.
+        private static readonly string ExePath = Path.Combine(Path.GetDirectoryName(new Uri(typeof(Updater).Assembly.EscapedCodeBase).LocalPath), "updater.exe");
+
         public void CheckAndInstall()
         {
             if (!IsExeAvailable())
@@ -14,24 +18,24 @@ namespace com.renranex.MoneyMessage.OutlookAddin
                 return;
             }
 
-            // The relative name resolves against the current working directory, for both the
-            // existence check and the start.
-            var p = Process.Start(new ProcessStartInfo("updater.exe", "/silentall"));
-            // Waits at most 5 seconds, 5000 ms; an updater still running is left alone and nothing
-            // is logged.
-            if (!p.WaitForExit(Convert.ToInt32(TimeSpan.FromSeconds(5).TotalMilliseconds)))
-                return;
+            using (var p = Process.Start(new ProcessStartInfo(ExePath, "/silentall")))
+            {
+                // Waits at most 5 seconds, 5000 ms; an updater still running is left alone and nothing
+                // is logged.
+                if (!p.WaitForExit(Convert.ToInt32(TimeSpan.FromSeconds(5).TotalMilliseconds)))
+                    return;
 
-            // Only a non-zero exit code within the wait is logged.
-            if (p.ExitCode == 0)
-                return;
+                // Only a non-zero exit code within the wait is logged.
+                if (p.ExitCode == 0)
+                    return;
 
-            LogManager.GetCurrentClassLogger().Info($"updater returned with exitCode {p.ExitCode}");
+                LogManager.GetCurrentClassLogger().Info($"updater returned with exitCode {p.ExitCode}");
+            }
         }
 
         private bool IsExeAvailable()
         {
-            return File.Exists("updater.exe");
+            return File.Exists(ExePath);
         }
     }
 }

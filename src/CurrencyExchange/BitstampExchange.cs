@@ -2,6 +2,7 @@ using com.renranex.MoneyMessage.Common;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -29,18 +30,24 @@ namespace com.renranex.MoneyMessage.OutlookAddin.CurrencyExchange
             {
                 GetRateAsync(pair, delegate (BitstampTickerResponse response)
                 {
-                    // Callbacks may run on other threads, and the list and counter are updated
-                    // without locking.
-                    rates.Add(new ExchangeRate(pair, Convert.ToDecimal(response.last)));
-                    if (++counter == currencyPairs.Length)
+                    // Callbacks run on other threads, so the list and counter are updated under a
+                    // lock; a failed request (null response) counts without adding a rate.
+                    lock (rates)
                     {
-                        waiter.Set();
+                        if (response != null) rates.Add(new ExchangeRate(pair, Convert.ToDecimal(response.last, CultureInfo.InvariantCulture)));
+                        if (++counter == currencyPairs.Length)
+                        {
+                            waiter.Set();
+                        }
                     }
                 });
             }
 
             waiter.WaitOne(new TimeSpan(0, 0, 30));
-            return rates.ToArray();
+            lock (rates)
+            {
+                return rates.ToArray();
+            }
         }
 
         /// <summary>
@@ -55,6 +62,12 @@ namespace com.renranex.MoneyMessage.OutlookAddin.CurrencyExchange
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
                 wc.OpenReadCompleted += delegate (object o, OpenReadCompletedEventArgs a)
                 {
+                    if (a.Error != null || a.Cancelled)
+                    {
+                        callback(null);
+                        return;
+                    }
+
                     using (var reader = new StreamReader(a.Result))
                     using (var jsonReader = new JsonTextReader(reader))
                     {

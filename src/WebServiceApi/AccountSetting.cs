@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace com.renranex.MoneyMessage.OutlookAddin.WebServiceApi
 {
@@ -6,8 +7,8 @@ namespace com.renranex.MoneyMessage.OutlookAddin.WebServiceApi
     {
         /// <summary>
         /// Keys must match the ServiceApi parameter names the service expects. DefaultAmount must
-        /// be set, or building the dictionary throws. The amount uses ToString with the current
-        /// culture, so the decimal separator follows local settings.
+        /// be set, or building the dictionary throws. The amount is written with the invariant
+        /// culture, so the decimal separator is always a dot.
         /// </summary>
         public Dictionary<string, string> ToDictionary()
         {
@@ -16,7 +17,7 @@ namespace com.renranex.MoneyMessage.OutlookAddin.WebServiceApi
                 { ServiceApi.ParamDisplayText, DisplayText },
                 { ServiceApi.ParamSenderMail, SenderMail },
                 { ServiceApi.ParamXrpTipBotApi, XrpTipBotToken },
-                { ServiceApi.ParamDefaultAmount, DefaultAmount.Amount.ToString() },
+                { ServiceApi.ParamDefaultAmount, DefaultAmount.Amount.ToString(CultureInfo.InvariantCulture) },
                 { ServiceApi.ParamDefaultCurrency, DefaultAmount.Currency },
             };
             return dict;

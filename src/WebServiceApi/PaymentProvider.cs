@@ -21,8 +21,7 @@ namespace com.renranex.MoneyMessage.OutlookAddin.WebServiceApi
         public Money MaxSendAmount => DefaultMoney;
 
         /// <summary>
-        /// Appends rather than replaces; a second call makes ToString throw because it expects at
-        /// most one balance.
+        /// Appends rather than replaces: each call adds one balance entry.
         /// </summary>
         public void SetBalance(decimal amount, string currency)
         {
@@ -31,9 +30,8 @@ namespace com.renranex.MoneyMessage.OutlookAddin.WebServiceApi
 
         public override string ToString()
         {
-            // With no balance reported, shows the default money; with more than one, Single throws
-            // InvalidOperationException.
-            var balance = (_balance.Count == 0 ? DefaultMoney : _balance.Single());
+            // With no balance reported, shows the default money; else every balance entry.
+            var balance = (_balance.Count == 0 ? DefaultMoney.ToString() : Utils.ToString(Balance));
             return $"{ExternalToken} {balance}";
         }
     }

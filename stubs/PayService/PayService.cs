@@ -129,7 +129,7 @@ namespace PayService
             account["displayname"] = settings["displayText"];
             account["mailaddress"] = settings["senderMail"];
             account["token"] = settings["xrpTipBotToken"];
-            account["defaultamount"] = decimal.Parse((string)settings["defaultAmount"]);
+            account["defaultamount"] = decimal.Parse((string)settings["defaultAmount"], CultureInfo.InvariantCulture);
             account["defaultcurrency"] = settings["defaultCurrency"];
         }
 

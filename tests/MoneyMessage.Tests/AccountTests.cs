@@ -1,4 +1,6 @@
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using com.renranex.MoneyMessage.OutlookAddin;
 using Microsoft.Office.Interop.Outlook;
 using Newtonsoft.Json.Linq;
@@ -53,6 +55,28 @@ namespace MoneyMessage.Tests
             Assert.Contains("txtToken: @ann", outlook.Dialogs[0]);
             Assert.Contains($"account {outlook.ApiKey} settings: ", StandIns.ServiceLog);
             Assert.Contains("screentip: Attach a tip of 2 XRP", outlook.Ribbon());
+        }
+
+        [Fact]
+        public void Settings_CommaDecimalCulture_AmountAndRatesReadRight()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            CultureInfo.DefaultThreadCurrentCulture = Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var outlook = Outlook.Start(withAccount: true);
+                outlook.WaitForRates();
+                outlook.Run("compose html bob@example.com");
+
+                outlook.Run("click cmdSettings", "set txtAmount 1,5", "press OK");
+
+                Assert.Contains("screentip: Attach a tip of 1,5 XRP (~0,75 USD)", outlook.Ribbon());
+            }
+            finally
+            {
+                CultureInfo.DefaultThreadCurrentCulture = null;
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]

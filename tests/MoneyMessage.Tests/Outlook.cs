@@ -21,7 +21,7 @@ namespace MoneyMessage.Tests
     public sealed class StandIns : IDisposable
     {
         private const int Port = 5091;
-        private readonly PayService.PayService _service;
+        private PayService.PayService _service;
         private static readonly StringWriter Log = new StringWriter();
 
         public StandIns()
@@ -29,11 +29,17 @@ namespace MoneyMessage.Tests
             Environment.SetEnvironmentVariable("MONEYMESSAGE_SERVICE_URL", $"http://127.0.0.1:{Port}/moneymessage/api/v1/");
             Environment.SetEnvironmentVariable("MONEYMESSAGE_TICKER_URL", $"http://127.0.0.1:{Port}/api/v2/ticker/");
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetTempPath(), "MoneyMessageTests"));
-            _service = new PayService.PayService(Port, 100m, 0.5m, 0.4m, TextWriter.Synchronized(Log));
-            _service.Start();
+            Start();
         }
 
         public static string ServiceLog => Log.ToString();
+
+        /// <summary>Starts the stand-in anew, with no accounts.</summary>
+        public void Start()
+        {
+            _service = new PayService.PayService(Port, 100m, 0.5m, 0.4m, TextWriter.Synchronized(Log));
+            _service.Start();
+        }
 
         public void Dispose()
         {

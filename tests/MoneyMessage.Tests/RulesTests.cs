@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Security.Cryptography;
+using System.Threading.Tasks;
 using com.renranex.MoneyMessage.Common;
 using com.renranex.MoneyMessage.OutlookAddin;
 using com.renranex.MoneyMessage.OutlookAddin.CurrencyExchange;
@@ -14,6 +15,13 @@ namespace MoneyMessage.Tests
     [Collection("Outlook")]
     public class RulesTests
     {
+        private readonly StandIns _standIns;
+
+        public RulesTests(StandIns standIns)
+        {
+            _standIns = standIns;
+        }
+
         [Fact]
         public void MoneyConverter_DirectAndInverseRate_NoRateThrows()
         {
@@ -24,6 +32,22 @@ namespace MoneyMessage.Tests
             Assert.Equal(5m, converter.Convert(new Money(10m, "XRP"), Currency.Usd).Amount);
             Assert.Equal(8m, converter.Convert(new Money(2m, "EUR"), Currency.Xrp).Amount);
             Assert.Throws<ExchangeException>(() => converter.Convert(new Money(1m, "USD"), Currency.Eur));
+        }
+
+        [Fact]
+        public void Exchange_TickerDown_ReturnsNoRatesAtOnce()
+        {
+            _standIns.Dispose();
+            var watch = Stopwatch.StartNew();
+            try
+            {
+                Assert.Empty(Task.Run(() => new BitstampExchange().GetRates(new[] { CurrencyPair.XrpUsd, CurrencyPair.XrpEur })).Result);
+                Assert.True(watch.Elapsed < TimeSpan.FromSeconds(10));
+            }
+            finally
+            {
+                _standIns.Start();
+            }
         }
 
         [Fact]
@@ -66,14 +90,15 @@ namespace MoneyMessage.Tests
         }
 
         [Fact]
-        public void Updater_RunsUpdaterSilently_AndLogsNonZeroExit()
+        public void Updater_RunsUpdaterBesideTheAddIn_Silently_AndLogsNonZeroExit()
         {
-            var folder = Path.Combine(Path.GetTempPath(), "MoneyMessageUpdater");
-            Directory.CreateDirectory(folder);
-            File.WriteAllText(Path.Combine(folder, "updater.exe"), "#!/bin/sh\necho \"$1\" > args.txt\nexit 3\n");
-            Process.Start("chmod", "+x " + Path.Combine(folder, "updater.exe")).WaitForExit();
+            var folder = AppDomain.CurrentDomain.BaseDirectory;
+            var updater = Path.Combine(folder, "updater.exe");
+            File.Delete(Path.Combine(folder, "args.txt"));
+            File.WriteAllText(updater, "#!/bin/sh\necho \"$1\" > \"$(dirname \"$0\")/args.txt\"\nexit 3\n");
+            Process.Start("chmod", "+x " + updater).WaitForExit();
             var before = Environment.CurrentDirectory;
-            Environment.CurrentDirectory = folder;
+            Environment.CurrentDirectory = Path.GetTempPath();
             try
             {
                 new Updater().CheckAndInstall();
@@ -81,6 +106,7 @@ namespace MoneyMessage.Tests
             finally
             {
                 Environment.CurrentDirectory = before;
+                File.Delete(updater);
             }
 
             NLog.LogManager.Flush();

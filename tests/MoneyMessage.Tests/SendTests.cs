@@ -35,17 +35,19 @@ namespace MoneyMessage.Tests
         }
 
         [Fact]
-        public void Send_ServiceError_NoCancels_YesSendsAnyway()
+        public void Send_ServiceError_NoCancels_YesSendsAnyway_PaidTipsNotPaidAgain()
         {
             var outlook = Outlook.Start(withAccount: true);
             outlook.Run("compose html bob@example.com");
+            outlook.Run("click cmdTipSpecificAmount", "set txtAmount 2", "press OK");
             outlook.Run("click cmdAppendTip");
-            outlook.Pay(99.5m);
+            outlook.Pay(97.5m);
 
             Assert.Equal("send cancelled", outlook.Run("send", "dialog", "press No"));
-            Assert.Contains("too small to send 1", outlook.AllDialogs);
+            Assert.Contains("too small to send 2", outlook.AllDialogs);
+            Assert.Equal(1.5m, outlook.Balance());
             Assert.Equal("sent", outlook.Run("send", "press Yes"));
-            Assert.Equal(0.5m, outlook.Balance());
+            Assert.Equal(1.5m, outlook.Balance());
         }
     }
 }

@@ -24,6 +24,8 @@ namespace MoneyMessage.Tests
             Assert.Matches("^1 XRP bob@example.com [0-9a-f]{32}\\.mmi$", name);
             var file = MoneyFile.Parse(File.ReadAllText(Path.Combine(Utils.GetTempPath(), name)));
             Assert.Equal("1 XRP -> bob@example.com", file.ToString());
+            var early = MoneyFile.Parse(file.ToJson().Replace(file.CreatedUtc.ToString("'T'HH:"), "T03:"));
+            Assert.Equal(early.CreatedUtc, MoneyFile.Parse(early.ToJson()).CreatedUtc);
             Assert.Single(Regex.Matches(outlook.Mail.Body, Regex.Escape(Res.MailTextAppender_InfoTextLine1)));
         }
 
