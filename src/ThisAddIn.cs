@@ -17,7 +17,7 @@ namespace com.renranex.MoneyMessage.OutlookAddin
     [System.Security.Permissions.PermissionSet(System.Security.Permissions.SecurityAction.Demand, Name = "FullTrust")]
     public sealed partial class ThisAddIn : Microsoft.Office.Tools.Outlook.OutlookAddInBase
     {
-        private bool IsAccontLoaded => _account != null;
+        private bool IsAccountLoaded => _account != null;
         // Tips already paid, by uuid, so that sending a cancelled mail again does not pay them twice.
         private readonly HashSet<Guid> _paidTips = new HashSet<Guid>();
         
@@ -258,7 +258,7 @@ namespace com.renranex.MoneyMessage.OutlookAddin
 
         private bool ShowMessageIfAccountNotLoadedYet()
         {
-            if (IsAccontLoaded) return true;
+            if (IsAccountLoaded) return true;
             MessageBox.Show(Res.AddIn_AccountNotLoaded, AppName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             return false;
         }

@@ -3,7 +3,7 @@ using Microsoft.VisualStudio.Tools.Applications.Runtime;
 using System;
 using com.renranex.MoneyMessage.OutlookAddin.Messaging;
 using MailMessage = System.Net.Mail.MailMessage;
-using OficeException = com.renranex.MoneyMessage.OutlookAddin.Office.OficeException;
+using OfficeException = com.renranex.MoneyMessage.OutlookAddin.Office.OfficeException;
 
 namespace com.renranex.MoneyMessage.OutlookAddin.Outlook
 {
@@ -71,7 +71,7 @@ namespace com.renranex.MoneyMessage.OutlookAddin.Outlook
         }
 
         /// <summary>
-        /// Any failure while saving or parsing is rethrown as OficeException with the client
+        /// Any failure while saving or parsing is rethrown as OfficeException with the client
         /// display name, so callers see one exception type.
         /// </summary>
         private MoneyAttachment GetMoneyAttachment(Microsoft.Office.Interop.Outlook.Attachment attachment)
@@ -84,7 +84,7 @@ namespace com.renranex.MoneyMessage.OutlookAddin.Outlook
             }
             catch (System.Exception ex)
             {
-                throw new OficeException($"{_config.DisplayText.Client}-attachment cannot be processed.", ex);
+                throw new OfficeException($"{_config.DisplayText.Client}-attachment cannot be processed.", ex);
             }
 
             return att;

@@ -58,11 +58,11 @@ namespace MoneyMessage.Tests
         }
 
         [Fact]
-        public void GetMail_BrokenAttachment_ThrowsOficeException()
+        public void GetMail_BrokenAttachment_ThrowsOfficeException()
         {
             var mail = Received($"2 XRP ann@example.com {Guid.NewGuid():N}.mmi", "not a money file");
 
-            var ex = Assert.Throws<OficeException>(() => _context.GetMail(mail));
+            var ex = Assert.Throws<OfficeException>(() => _context.GetMail(mail));
 
             Assert.StartsWith("MoneyMessage", ex.Message);
         }
