@@ -47,8 +47,7 @@ namespace com.renranex.MoneyMessage.OutlookAddin {
 				Directory.CreateDirectory(GetFolderPath());
 			}
 
-			var json2 = json.ToString(Formatting.Indented);
-			File.WriteAllText(GetFilePath(), json2);
+			File.WriteAllText(GetFilePath(), json.ToString(Formatting.Indented));
 		}
 
 		public bool Exists() {

@@ -41,11 +41,9 @@ namespace com.renranex.MoneyMessage.OutlookAddin
             var doc = new HtmlDocument();
             doc.LoadHtml(_mail.HTMLBody);
 
-            HtmlNode node = CreateInfoTextHtmlNode(doc);
-
             // The paragraph is appended to the document root, after any closing html element, not
             // inside body.
-            doc.DocumentNode.AppendChild(node);
+            doc.DocumentNode.AppendChild(CreateInfoTextHtmlNode(doc));
             _mail.HTMLBody = doc.DocumentNode.OuterHtml;
         }
 
@@ -63,8 +61,7 @@ namespace com.renranex.MoneyMessage.OutlookAddin
         private HtmlNode CreateInfoTextHtmlNode(HtmlDocument doc)
         {
             var p = doc.CreateElement("p");
-            var style = doc.CreateAttribute("style", "font-size: 8.0pt; color: #808080;");
-            p.Attributes.Add(style);
+            p.Attributes.Add(doc.CreateAttribute("style", "font-size: 8.0pt; color: #808080;"));
 
             var sb = new StringBuilder();
             sb.AppendLine("=======<br />");
@@ -73,8 +70,7 @@ namespace com.renranex.MoneyMessage.OutlookAddin
 
             // A text node is not escaped, so the "<br />" markup in these lines is rendered as
             // line breaks.
-            var text = doc.CreateTextNode(sb.ToString());
-            p.AppendChild(text);
+            p.AppendChild(doc.CreateTextNode(sb.ToString()));
 
             var url = doc.CreateElement("a");
             url.Attributes.Add(doc.CreateAttribute("href", Res.MailTextAppender_InfoTextUrl));
@@ -85,8 +81,7 @@ namespace com.renranex.MoneyMessage.OutlookAddin
 
             var sb2 = new StringBuilder();
             sb2.AppendLine("=======<br />");
-            var text2 = doc.CreateTextNode(sb2.ToString());
-            p.AppendChild(text2);
+            p.AppendChild(doc.CreateTextNode(sb2.ToString()));
             return p;
         }
     }

@@ -46,8 +46,7 @@ namespace com.renranex.MoneyMessage.OutlookAddin
             using (var frm = new CreateAccount(Utils.GetSmtpAddress(Application.Session.CurrentUser)))
             {
                 frm.AccountCreated += Frm_AccountCreated;
-                var sd = ShowFormAndReloadConfig(frm);
-                if (sd != DialogResult.OK) return;
+                if (ShowFormAndReloadConfig(frm) != DialogResult.OK) return;
                 ShowSettings();
             }
         }

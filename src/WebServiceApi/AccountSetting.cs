@@ -12,7 +12,7 @@ namespace com.renranex.MoneyMessage.OutlookAddin.WebServiceApi
         /// </summary>
         public Dictionary<string, string> ToDictionary()
         {
-            var dict = new Dictionary<string, string>
+            return new Dictionary<string, string>
             {
                 { ServiceApi.ParamDisplayText, DisplayText },
                 { ServiceApi.ParamSenderMail, SenderMail },
@@ -20,7 +20,6 @@ namespace com.renranex.MoneyMessage.OutlookAddin.WebServiceApi
                 { ServiceApi.ParamDefaultAmount, DefaultAmount.Amount.ToString(CultureInfo.InvariantCulture) },
                 { ServiceApi.ParamDefaultCurrency, DefaultAmount.Currency },
             };
-            return dict;
         }
         public string DisplayText { get; set; }
         public string SenderMail { get; set; }

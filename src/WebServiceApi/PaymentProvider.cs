@@ -30,7 +30,7 @@ namespace com.renranex.MoneyMessage.OutlookAddin.WebServiceApi
         public override string ToString()
         {
             // With no balance reported, shows the default money; else every balance entry.
-            var balance = (_balance.Count == 0 ? DefaultMoney.ToString() : Utils.ToString(Balance));
+            var balance = _balance.Count == 0 ? DefaultMoney.ToString() : Utils.ToString(Balance);
             return $"{ExternalToken} {balance}";
         }
     }

@@ -37,7 +37,7 @@ namespace com.renranex.MoneyMessage.OutlookAddin.WebServiceApi
         public Account GetAccount(out ErrorResponse error)
         {
             var r = new Request();
-            var response = r.Execute($"{BaseUri}/account/get/{_config.ApiKey}/").ToString();
+            var response = r.Execute($"{BaseUri}/account/get/{_config.ApiKey}/");
             if (IsError(response, out JObject json))
             {
                 error = ToError(json);
@@ -83,7 +83,7 @@ namespace com.renranex.MoneyMessage.OutlookAddin.WebServiceApi
             }
 
             var r = new Request();
-            if (IsError(r.Execute($"{BaseUri}/account/changesettings/{_config.ApiKey}/", o, "POST").ToString(), out var json))
+            if (IsError(r.Execute($"{BaseUri}/account/changesettings/{_config.ApiKey}/", o, "POST"), out var json))
             {
                 error = ToError(json);
                 return false;
@@ -109,7 +109,7 @@ namespace com.renranex.MoneyMessage.OutlookAddin.WebServiceApi
             };
 
             var r = new Request();
-            if (IsError(r.Execute($"{BaseUri}/account/sendmoney/{_config.ApiKey}/", data, "POST").ToString(), out var json))
+            if (IsError(r.Execute($"{BaseUri}/account/sendmoney/{_config.ApiKey}/", data, "POST"), out var json))
             {
                 error = ToError(json);
                 return;
