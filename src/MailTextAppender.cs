@@ -72,12 +72,12 @@ namespace com.renranex.MoneyMessage.OutlookAddin
             // line breaks.
             p.AppendChild(doc.CreateTextNode(sb.ToString()));
 
-            var url = doc.CreateElement("a");
-            url.Attributes.Add(doc.CreateAttribute("href", Res.MailTextAppender_InfoTextUrl));
+            var link = doc.CreateElement("a");
+            link.Attributes.Add(doc.CreateAttribute("href", Res.MailTextAppender_InfoTextUrl));
             // InnerHtml parses this, giving the link text followed by a line break inside the
             // anchor.
-            url.InnerHtml = Res.MailTextAppender_InfoTextUrl + "<br />";
-            p.AppendChild(url);
+            link.InnerHtml = Res.MailTextAppender_InfoTextUrl + "<br />";
+            p.AppendChild(link);
 
             var sb2 = new StringBuilder();
             sb2.AppendLine("=======<br />");

@@ -195,8 +195,8 @@ namespace com.renranex.MoneyMessage.OutlookAddin
         {
             System.Threading.Tasks.Task.Run(() =>
             {
-                var ex = new BitstampExchange();
-                return ex.GetRates(new[] {CurrencyPair.XrpUsd, CurrencyPair.XrpEur});
+                var exchange = new BitstampExchange();
+                return exchange.GetRates(new[] {CurrencyPair.XrpUsd, CurrencyPair.XrpEur});
             }).ContinueWith(t =>
             {
                 _moneyConverter.Add(t.Result);
