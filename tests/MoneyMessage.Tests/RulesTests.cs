@@ -35,13 +35,13 @@ namespace MoneyMessage.Tests
         }
 
         [Fact]
-        public void Exchange_TickerDown_ReturnsNoRatesAtOnce()
+        public async Task Exchange_TickerDown_ReturnsNoRatesAtOnce()
         {
             _standIns.Dispose();
             var watch = Stopwatch.StartNew();
             try
             {
-                Assert.Empty(Task.Run(() => new BitstampExchange().GetRates(new[] { CurrencyPair.XrpUsd, CurrencyPair.XrpEur })).Result);
+                Assert.Empty(await Task.Run(() => new BitstampExchange().GetRates(new[] { CurrencyPair.XrpUsd, CurrencyPair.XrpEur })));
                 Assert.True(watch.Elapsed < TimeSpan.FromSeconds(10));
             }
             finally
